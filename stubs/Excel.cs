@@ -49,7 +49,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Sheets Worksheets { get; }
-        public Worksheet ActiveSheet => new Worksheet(book.Worksheets.First(s => s.TabActive));
+        public Worksheet ActiveSheet => new Worksheet(Worksheets.Active);
 
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution,
@@ -73,14 +73,13 @@ namespace Microsoft.Office.Interop.Excel
             this.book = book;
         }
 
+        internal IXLWorksheet Active => book.Worksheets.First(s => s.TabActive);
+
         // Before, After, Count and Type are not read: the new sheet goes before the active one and
         // becomes active, as Excel does when none is given.
-        public object Add(object Before, object After, object Count, object Type)
+        public void Add(object Before, object After, object Count, object Type)
         {
-            IXLWorksheet active = book.Worksheets.First(s => s.TabActive);
-            IXLWorksheet sheet = book.Worksheets.Add("Sheet" + (book.Worksheets.Count + 1), active.Position);
-            sheet.SetTabActive();
-            return new Worksheet(sheet);
+            book.Worksheets.Add("Sheet" + (book.Worksheets.Count + 1), Active.Position).SetTabActive();
         }
     }
 
